@@ -1,0 +1,4 @@
+using System.Runtime.InteropServices;
+
+// The DTM assembly's type library id.
+[assembly: Guid(CProjectConstants.TypeLibId)]
