@@ -27,8 +27,8 @@ public class CPrivateFunctionDispatcher
 	}
 
 	/// <summary>
-	/// Enables or disables menu items from a bit list. Item k (from 5 upward) follows bit
-	/// menuBits[k - 2], so item 5 follows 1024 and item 14 follows 8388608. With 13 table entries,
+	/// Enables or disables menu items from a bit list. Item k (from 2 upward) follows bit
+	/// menuBits[k - 2], so item 2 follows 128 and item 14 follows 8388608. With 13 table entries,
 	/// at most 15 arguments can be mapped.
 	/// </summary>
 	public static bool convBitlist2Menu(IFunctionArgument[] args, IAppEnvironment env)
@@ -45,8 +45,7 @@ public class CPrivateFunctionDispatcher
 			// The bit list comes from argument 0 when it is an indexed parameter, otherwise from
 			// argument 1.
 			int bitlist = ((args[0].ParameterFlags & TParameterFlags.pfIsIndexed) != 0) ? Convert.ToInt32(args[0].Value) : Convert.ToInt32(args[1].Value);
-			// Arguments 2 to 4 are never touched: the loop starts at 5.
-			for (short index = 5; index < args.Length; index++)
+			for (short index = 2; index < args.Length; index++)
 			{
 				if ((bitlist & menuBits[index - 2]) > 0)
 				{
