@@ -28,10 +28,10 @@ namespace GALREREN.DTM.PrivateFunction
     /// </summary>
     private ushort   ui16mCharact = 0;
     /// <summary>
-    /// Starts at 128, so the first UpdateDataFromExternalControl call with enough arguments already
-    /// hands it out. Starting a PQ.LIN run clears it, and a successful PQ.LIN sets it to 128 again.
+    /// Set to 128 only by a successful PQ.LIN. UpdateDataFromExternalControl hands it out once
+    /// through args[1] and args[2] and then clears it back to 0; starting a PQ.LIN run clears it.
     /// </summary>
-    private ushort   ui16Menucharact = 128;
+    private ushort   ui16Menucharact = 0;
     private string   strTemp;
     private string   strLanguage = "deu";
     private bool     bBreakTune = false;
@@ -243,7 +243,7 @@ namespace GALREREN.DTM.PrivateFunction
 					button1.Enabled = false;
 					button_StartPQLIN.Enabled = false;
 					button_StartPTUNE.Enabled = false;
-					env.Communication.invokeControl = null;
+					m_Communication.invokeControl = null;
 					m_Communication = null;
 				}
 			}
