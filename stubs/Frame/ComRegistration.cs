@@ -17,7 +17,7 @@ namespace Frame
         public static IEnumerable<Type> ComClasses(Assembly assembly)
         {
             return assembly.GetTypes().Where(t => t.IsClass
-                && t.GetCustomAttribute<ComVisibleAttribute>() != null && t.GetCustomAttribute<ComVisibleAttribute>().Value
+                && t.GetCustomAttribute<ComVisibleAttribute>()?.Value == true
                 && t.GetCustomAttribute<GuidAttribute>() != null
                 && t.GetCustomAttribute<ProgIdAttribute>() != null);
         }

@@ -15,11 +15,9 @@ namespace IKS.DTM.FDT.Runtime
         /// <summary>
         /// The subkey of CLSID\{guid} that holds the record.
         /// </summary>
-        public const string DtmKeyName = "DTM";
-
         private static string DtmKeyPath(Type t)
         {
-            return @"CLSID\" + t.GUID.ToString("B") + @"\" + DtmKeyName;
+            return @"CLSID\" + t.GUID.ToString("B") + @"\DTM";
         }
 
         public static void Register(Type t, RTCommProtocolId protocol)
