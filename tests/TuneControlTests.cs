@@ -183,7 +183,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ADeviceErrorStopsThePolling()
+        public void ADeviceErrorStopsThePollingAndGivesTheStartButtonsBack()
         {
             Open("008", "009", "012");
             Click("button1");
@@ -191,6 +191,12 @@ namespace Tests
             Set("012", null);
             Tick("timer1");
             Assert.False(Polling("timer1"));
+            Assert.False(panel.Controls["button_brkXTUNE"].Visible);
+            Assert.All(new[] { "button1", "button_StartPQLIN", "button_StartPTUNE" }, b => Assert.True(panel.Controls[b].Enabled));
+
+            Set("012", "0");
+            Click("button1");
+            Assert.True(Polling("timer1"));
         }
 
         [Fact]

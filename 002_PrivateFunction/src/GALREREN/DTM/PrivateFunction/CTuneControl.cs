@@ -310,14 +310,23 @@ namespace GALREREN.DTM.PrivateFunction
 		/// <param name="a_args">additional information</param>
 		protected virtual void m_Communication_ErrorAsyncEvent(ICommunicationItemEventArgs a_args)
 		{
-			// Any communication error stops all polling. The run mode flags and the button states
-			// are left as they are.
+			// Any communication error stops all polling and ends the active run, so the start
+			// buttons become usable again.
 			timer1.Enabled = false;
 			timer2.Enabled = false;
 			timer3.Enabled = false;
 			timer4.Enabled = false;
 			timer5.Enabled = false;
 			timer6.Enabled = false;
+			if (true == bXTUNEmode)	{ button_brkXTUNE.Visible = false; button1.Visible = true; }
+			if (true == bPQLINmode)	{ button_brkPQLIN.Visible = false; button_StartPQLIN.Visible = true; }
+			if (true == bPTUNEmode)	{ button_brkPTUNE.Visible = false; button_StartPTUNE.Visible = true; }
+			bXTUNEmode = false;
+			bPQLINmode = false;
+			bPTUNEmode = false;
+			button1.Enabled = true;
+			button_StartPQLIN.Enabled = true;
+			button_StartPTUNE.Enabled = true;
 		}
 
 		/// <summary>
