@@ -51,13 +51,14 @@ namespace Tests
         }
 
         [Fact]
-        public void RegisteringThePresentationComponentWithoutCodeBaseThrows()
+        public void RegisteringThePresentationComponentWithoutCodeBaseTakesTheAssemblysCodeBase()
         {
             string gui = Frame.ComRegistration.ClsidKey(typeof(CDtmGUIControl));
             Registry.ClassesRoot.CreateSubKey(gui + @"\InprocServer32").Close();
             try
             {
-                Assert.Throws<NullReferenceException>(() => CDtmGUIControl.RegisterFunction(typeof(CDtmGUIControl)));
+                CDtmGUIControl.RegisterFunction(typeof(CDtmGUIControl));
+                Assert.Equal(DtmFolder.TrimStart('/').Replace('/', '\\') + "\\CPPWrapper.ocx", Value(gui + @"\InprocServer32", ""));
             }
             finally
             {

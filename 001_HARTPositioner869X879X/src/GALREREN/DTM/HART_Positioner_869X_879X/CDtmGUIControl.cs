@@ -101,9 +101,9 @@ namespace GALREREN.DTM.HART_Positioner_869X_879X
             // the register call above.
             if (rkeyCLSID != null)
             {
-                // Throws if no CodeBase value exists, because ToString is called on the result of
-                // GetValue.
-                string sPath = rkeyCLSID.GetValue("CodeBase").ToString();
+                // Without a CodeBase value (e.g. installed into the global assembly cache) the
+                // assembly's own code base is used.
+                string sPath = rkeyCLSID.GetValue("CodeBase", t.Assembly.CodeBase).ToString();
                 sPath = sPath.Replace("file:///", "").Replace("/", "\\");
 
                 //The code base contains the assembly's file name, so remove it,
