@@ -98,39 +98,39 @@ namespace Tests
         public void XTuneRunsFromItsStartCheckToItsResult()
         {
             Open("008", "009", "012=5", "090");
-            Click("button1");
+            Click("button_StartXTUNE");
             Assert.Equal("XTUNE start", Text("lbl_TUNE"));
             Assert.Equal("0 2", Device("012") + " " + Device("009"));
             Assert.False(panel.Controls["button_StartPQLIN"].Enabled);
 
             Set("012", "3");
-            Tick("timer1");
+            Tick("timer_XTUNEProgress");
             Assert.Equal("TIME OPEN", Text("lbl_TUNE"));
             Assert.True(panel.Controls["button_brkXTUNE"].Visible);
 
             Set("012", "0");
-            Tick("timer1");
+            Tick("timer_XTUNEProgress");
             Assert.Equal("XTUNE end", Text("lbl_TUNE"));
-            Tick("timer2");
+            Tick("timer_XTUNEResult");
             Assert.Equal("XTUNE end: TUNE OKAY", Text("lbl_TUNE"));
-            Assert.True(panel.Controls["button1"].Visible && panel.Controls["button1"].Enabled && panel.Controls["button_StartPTUNE"].Enabled);
-            Assert.False(Polling("timer2"));
+            Assert.True(panel.Controls["button_StartXTUNE"].Visible && panel.Controls["button_StartXTUNE"].Enabled && panel.Controls["button_StartPTUNE"].Enabled);
+            Assert.False(Polling("timer_XTUNEResult"));
         }
 
         [Fact]
         public void CancelledXTuneReportsItsBreak()
         {
             Open("008=2", "012=4", "090=0");
-            Click("button1");
+            Click("button_StartXTUNE");
             Assert.Equal("XTUNE running", Text("lbl_TUNE"));
-            Tick("timer1");
+            Tick("timer_XTUNEProgress");
             Assert.Equal("POSITION SENSOR", Text("lbl_TUNE"));
 
             Click("button_brkXTUNE");
             Assert.Equal("99 14", Device("090") + " " + Device("012"));
-            Tick("timer1");
+            Tick("timer_XTUNEProgress");
             Assert.Equal("END - SAFE DATA", Text("lbl_TUNE"));
-            Tick("timer2");
+            Tick("timer_XTUNEResult");
             Assert.Equal("XTUNE break", Text("lbl_TUNE"));
         }
 
@@ -138,7 +138,7 @@ namespace Tests
         public void SuccessfulPqLinHandsItsValuesToTheHostOnce()
         {
             Open("008=5", "003=2", "009", "057", "090");
-            Click("button1");
+            Click("button_StartXTUNE");
             Assert.Equal("XTUNE start not possible", Text("lbl_TUNE"));
             Assert.Equal("32768 0 5 0", Host());
 
@@ -146,12 +146,12 @@ namespace Tests
             Assert.Equal("PQ.LIN start", Text("label_PQLIN"));
             Assert.Equal("0 9", Device("057") + " " + Device("009"));
             Set("057", "1");
-            Tick("timer3");
+            Tick("timer_PQLINProgress");
             Assert.Equal("PQ.LIN running: Sampling defined nodes", Text("label_PQLIN"));
             Set("057", "0");
-            Tick("timer3");
+            Tick("timer_PQLINProgress");
             Assert.Equal("32768 0 5 0", Host());
-            Tick("timer4");
+            Tick("timer_PQLINResult");
             Assert.Equal("PQLIN end: PQLIN OKAY", Text("label_PQLIN"));
             Assert.Equal("32768 128 133 7", Host());
 
@@ -167,18 +167,18 @@ namespace Tests
             Click("button_StartPTUNE");
             Assert.Equal("PTUNE start not possible", Text("label_PTUNE"));
             Assert.Equal("3", Device("191"));
-            Assert.True(panel.Controls["button1"].Enabled && panel.Controls["button_StartPQLIN"].Enabled);
+            Assert.True(panel.Controls["button_StartXTUNE"].Enabled && panel.Controls["button_StartPQLIN"].Enabled);
 
             Set("003", "4");
             Click("button_StartPTUNE");
             Assert.Equal("PTUNE start", Text("label_PTUNE"));
             Assert.Equal("0 10", Device("191") + " " + Device("009"));
             Set("191", "5");
-            Tick("timer5");
+            Tick("timer_PTUNEProgress");
             Assert.Equal("determination of PID structure / parameter", Text("label_PTUNE"));
             Set("191", "0");
-            Tick("timer5");
-            Tick("timer6");
+            Tick("timer_PTUNEProgress");
+            Tick("timer_PTUNEResult");
             Assert.Equal("ERR1: no supply pressure or no change of process value", Text("label_PTUNE"));
         }
 
@@ -186,27 +186,27 @@ namespace Tests
         public void ADeviceErrorStopsThePollingAndGivesTheStartButtonsBack()
         {
             Open("008", "009", "012");
-            Click("button1");
-            Assert.True(Polling("timer1"));
+            Click("button_StartXTUNE");
+            Assert.True(Polling("timer_XTUNEProgress"));
             Set("012", null);
-            Tick("timer1");
-            Assert.False(Polling("timer1"));
+            Tick("timer_XTUNEProgress");
+            Assert.False(Polling("timer_XTUNEProgress"));
             Assert.False(panel.Controls["button_brkXTUNE"].Visible);
-            Assert.All(new[] { "button1", "button_StartPQLIN", "button_StartPTUNE" }, b => Assert.True(panel.Controls[b].Enabled));
+            Assert.All(new[] { "button_StartXTUNE", "button_StartPQLIN", "button_StartPTUNE" }, b => Assert.True(panel.Controls[b].Enabled));
 
             Set("012", "0");
-            Click("button1");
-            Assert.True(Polling("timer1"));
+            Click("button_StartXTUNE");
+            Assert.True(Polling("timer_XTUNEProgress"));
         }
 
         [Fact]
         public void ClosingStopsThePolling()
         {
             Open("008", "009", "012");
-            Click("button1");
-            Assert.True(Polling("timer1"));
+            Click("button_StartXTUNE");
+            Assert.True(Polling("timer_XTUNEProgress"));
             Assert.True(((IExternGUIControl)panel).Close());
-            Assert.False(Polling("timer1"));
+            Assert.False(Polling("timer_XTUNEProgress"));
             Assert.Null(channel.invokeControl);
         }
 
@@ -217,12 +217,12 @@ namespace Tests
             env.Communication = null;
             panel.UpdateDataToExternalControl(args, env);
             Assert.Null(channel.invokeControl);
-            Assert.DoesNotContain(new[] { "button1", "button_StartPQLIN", "button_StartPTUNE" }, b => panel.Controls[b].Enabled);
+            Assert.DoesNotContain(new[] { "button_StartXTUNE", "button_StartPQLIN", "button_StartPTUNE" }, b => panel.Controls[b].Enabled);
 
             env.Communication = channel;
             panel.UpdateDataToExternalControl(args, env);
             Assert.Same(panel, channel.invokeControl);
-            Assert.All(new[] { "button1", "button_StartPQLIN", "button_StartPTUNE" }, b => Assert.True(panel.Controls[b].Enabled));
+            Assert.All(new[] { "button_StartXTUNE", "button_StartPQLIN", "button_StartPTUNE" }, b => Assert.True(panel.Controls[b].Enabled));
         }
 
         [Fact]
@@ -232,17 +232,17 @@ namespace Tests
             env.Language = "deu";
             Open("008");
             Assert.False(panel.Controls["button_StartPQLIN"].Visible || panel.Controls["button_StartPTUNE"].Visible);
-            Assert.True(panel.Controls["button1"].Visible);
-            Assert.StartsWith("Warnung", Text("label1"));
+            Assert.True(panel.Controls["button_StartXTUNE"].Visible);
+            Assert.StartsWith("Warnung", Text("label_Warning"));
             panel.SetLanguage("eng");
-            Assert.StartsWith("Risk of injury", Text("label1"));
+            Assert.StartsWith("Risk of injury", Text("label_Warning"));
 
             env.Language = "eng";
             args[0].Value = "32768";
             CTuneControl other = new CTuneControl(args, new TestEnvironment { Language = "eng" });
             window.Controls.Add(other);
             Assert.True(other.Controls["button_StartPQLIN"].Visible && other.Controls["button_StartPTUNE"].Visible);
-            Assert.False(other.Controls["button1"].Enabled);
+            Assert.False(other.Controls["button_StartXTUNE"].Enabled);
         }
     }
 }

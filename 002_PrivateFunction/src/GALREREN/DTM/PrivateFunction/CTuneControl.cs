@@ -49,7 +49,7 @@ namespace GALREREN.DTM.PrivateFunction
     private string[] m_Items = null;
     /// <summary>
     /// Guards the start read of X.TUNE, so that a repeated read result cannot send the start
-    /// command twice. button1_Click resets it.
+    /// command twice. button_StartXTUNE_Click resets it.
     /// </summary>
     public bool bReadIndex008okay = false;
     /// <summary>
@@ -63,22 +63,22 @@ namespace GALREREN.DTM.PrivateFunction
     public bool bXTUNEmode = false;
     public bool bPQLINmode = false;
     public bool bPTUNEmode = false;
-    private System.Windows.Forms.Button button1;
-    private System.Windows.Forms.Timer timer1;
-    private System.Windows.Forms.Timer timer2;
+    private System.Windows.Forms.Button button_StartXTUNE;
+    private System.Windows.Forms.Timer timer_XTUNEProgress;
+    private System.Windows.Forms.Timer timer_XTUNEResult;
     private System.Windows.Forms.Label lbl_TUNE;
     /// <summary>
     /// event handler
     /// </summary>
-    private UpdateDataEventHandler g;  // event which is fired when the value changed
+    private UpdateDataEventHandler updateDataEventHandler;  // event which is fired when the value changed
         private System.Windows.Forms.Button button_StartPQLIN;
         private System.Windows.Forms.Label label_PQLIN;
         private System.Windows.Forms.Button button_StartPTUNE;
         private System.Windows.Forms.Label label_PTUNE;
-        private System.Windows.Forms.Timer timer3;
-        private System.Windows.Forms.Timer timer4;
-        private System.Windows.Forms.Timer timer5;
-        private System.Windows.Forms.Timer timer6;
+        private System.Windows.Forms.Timer timer_PQLINProgress;
+        private System.Windows.Forms.Timer timer_PQLINResult;
+        private System.Windows.Forms.Timer timer_PTUNEProgress;
+        private System.Windows.Forms.Timer timer_PTUNEResult;
 
     private System.ComponentModel.IContainer components = null;
 
@@ -128,7 +128,7 @@ namespace GALREREN.DTM.PrivateFunction
 
     		// Start buttons are only enabled when no run is active and a channel exists. This
     		// keeps a rebuild of the panel from unlocking buttons during a run.
-    		if (false == bXTUNEmode && false == bPQLINmode && false == bPTUNEmode)     	{button1.Enabled = (null != env.Communication);}
+    		if (false == bXTUNEmode && false == bPQLINmode && false == bPTUNEmode)     	{button_StartXTUNE.Enabled = (null != env.Communication);}
     		if (false == bXTUNEmode && false == bPQLINmode && false == bPTUNEmode)     	{button_StartPQLIN.Enabled = (null != env.Communication);}
     		if (false == bXTUNEmode && false == bPQLINmode && false == bPTUNEmode)     	{button_StartPTUNE.Enabled = (null != env.Communication);}
     }
@@ -141,7 +141,7 @@ namespace GALREREN.DTM.PrivateFunction
 				// different threads cannot lose a subscription.
 				lock (this)
 				{
-					this.g += value;
+					this.updateDataEventHandler += value;
 				}
 
 			}
@@ -149,7 +149,7 @@ namespace GALREREN.DTM.PrivateFunction
 			{
 				lock (this)
 				{
-					this.g -= value;
+					this.updateDataEventHandler -= value;
 				}
 			}
 		}
@@ -186,11 +186,11 @@ namespace GALREREN.DTM.PrivateFunction
 			this.strLanguage = strLanguage;
 			if("deu" == this.strLanguage)
 			{
-				label1.Text = "Warnung: Verletzungsgefahr durch unkontrollierten Prozess, bitte Hinweise in der Bedienungsanleitung des Gerätes befolgen ! ";
+				label_Warning.Text = "Warnung: Verletzungsgefahr durch unkontrollierten Prozess, bitte Hinweise in der Bedienungsanleitung des Gerätes befolgen ! ";
 			}
 			else
 			{
-				label1.Text = "Risk of injury due to uncontrolled process, please respect the instruction of the device manual ! ";
+				label_Warning.Text = "Risk of injury due to uncontrolled process, please respect the instruction of the device manual ! ";
 			}
 		}
 
@@ -201,12 +201,12 @@ namespace GALREREN.DTM.PrivateFunction
 			lbl_TUNE.BackColor           = System.Drawing.SystemColors.ActiveBorder;
 			label_PQLIN.BackColor        = System.Drawing.SystemColors.ActiveBorder;
 			label_PTUNE.BackColor        = System.Drawing.SystemColors.ActiveBorder;
-			timer1.Enabled = false;
-			timer2.Enabled = false;
-			timer3.Enabled = false;
-			timer4.Enabled = false;
-			timer5.Enabled = false;
-			timer6.Enabled = false;
+			timer_XTUNEProgress.Enabled = false;
+			timer_XTUNEResult.Enabled = false;
+			timer_PQLINProgress.Enabled = false;
+			timer_PQLINResult.Enabled = false;
+			timer_PTUNEProgress.Enabled = false;
+			timer_PTUNEResult.Enabled = false;
 
 			Dispose();
 			return true;
@@ -240,7 +240,7 @@ namespace GALREREN.DTM.PrivateFunction
 					m_Communication.ErrorAsyncEvent -= new CommunicationResultEventHandler(m_Communication_ErrorAsyncEvent);
 					m_CommItem = null;
 					bRWAsyncEventAdded = false;
-					button1.Enabled = false;
+					button_StartXTUNE.Enabled = false;
 					button_StartPQLIN.Enabled = false;
 					button_StartPTUNE.Enabled = false;
 					m_Communication.invokeControl = null;
@@ -262,18 +262,18 @@ namespace GALREREN.DTM.PrivateFunction
 
     		// Same rule as in the constructor. Buttons only follow the channel state while no run
     		// is active.
-    		if (false == bXTUNEmode && false == bPQLINmode && false == bPTUNEmode)     	{ button1.Enabled = (null != env.Communication); }
+    		if (false == bXTUNEmode && false == bPQLINmode && false == bPTUNEmode)     	{ button_StartXTUNE.Enabled = (null != env.Communication); }
     		if (false == bXTUNEmode && false == bPQLINmode && false == bPTUNEmode)     	{ button_StartPQLIN.Enabled = (null != env.Communication); }
     		if (false == bXTUNEmode && false == bPQLINmode && false == bPTUNEmode)     	{ button_StartPTUNE.Enabled = (null != env.Communication); }
 
 			strLanguage = env.Language;
 			if("deu" == env.Language)
 			{
-				label1.Text = "Warnung: Verletzungsgefahr durch unkontrollierten Prozess, bitte Hinweise in der Bedienungsanleitung des Gerätes befolgen ! ";
+				label_Warning.Text = "Warnung: Verletzungsgefahr durch unkontrollierten Prozess, bitte Hinweise in der Bedienungsanleitung des Gerätes befolgen ! ";
 			}
 			else
 			{
-				label1.Text = "Risk of injury due to uncontrolled process, please respect the instruction of the device manual ! ";
+				label_Warning.Text = "Risk of injury due to uncontrolled process, please respect the instruction of the device manual ! ";
 			}
 		}
 
@@ -312,19 +312,19 @@ namespace GALREREN.DTM.PrivateFunction
 		{
 			// Any communication error stops all polling and ends the active run, so the start
 			// buttons become usable again.
-			timer1.Enabled = false;
-			timer2.Enabled = false;
-			timer3.Enabled = false;
-			timer4.Enabled = false;
-			timer5.Enabled = false;
-			timer6.Enabled = false;
-			if (true == bXTUNEmode)	{ button_brkXTUNE.Visible = false; button1.Visible = true; }
+			timer_XTUNEProgress.Enabled = false;
+			timer_XTUNEResult.Enabled = false;
+			timer_PQLINProgress.Enabled = false;
+			timer_PQLINResult.Enabled = false;
+			timer_PTUNEProgress.Enabled = false;
+			timer_PTUNEResult.Enabled = false;
+			if (true == bXTUNEmode)	{ button_brkXTUNE.Visible = false; button_StartXTUNE.Visible = true; }
 			if (true == bPQLINmode)	{ button_brkPQLIN.Visible = false; button_StartPQLIN.Visible = true; }
 			if (true == bPTUNEmode)	{ button_brkPTUNE.Visible = false; button_StartPTUNE.Visible = true; }
 			bXTUNEmode = false;
 			bPQLINmode = false;
 			bPTUNEmode = false;
-			button1.Enabled = true;
+			button_StartXTUNE.Enabled = true;
 			button_StartPQLIN.Enabled = true;
 			button_StartPTUNE.Enabled = true;
 		}
@@ -355,12 +355,12 @@ namespace GALREREN.DTM.PrivateFunction
 
 			if (true == bXTUNEmode)
 			{
-				// The result phase is checked first. While timer2 runs, only item 090 is
-				// evaluated, and only once.
-				if (true == timer2.Enabled)
+				// The result phase is checked first. While timer_XTUNEResult runs, only item 090
+				// is evaluated, and only once.
+				if (true == timer_XTUNEResult.Enabled)
 				{
 					button_brkXTUNE.Visible = false;
-					button1.Visible = true;
+					button_StartXTUNE.Visible = true;
 					bBreakTune = false;
 
 					if ((m_Items[0]  == "Cmd167_090_Value")  && ( false == bReadIndex090okay))
@@ -438,17 +438,17 @@ namespace GALREREN.DTM.PrivateFunction
 
 						// The run ends here. Polling stops and all three start buttons become
 						// usable again.
-						timer2.Enabled = false;
-						button1.Enabled = true;
+						timer_XTUNEResult.Enabled = false;
+						button_StartXTUNE.Enabled = true;
 						bXTUNEmode = false;
 						button_StartPQLIN.Enabled = true;
 						button_StartPTUNE.Enabled = true;
 					}
 				}
-				else if (false == timer1.Enabled)
+				else if (false == timer_XTUNEProgress.Enabled)
 				{
 					button_brkXTUNE.Visible = false;
-					button1.Visible = true;
+					button_StartXTUNE.Visible = true;
 
 					if ((m_Items[0]  == "Cmd167_008_Value")  && ( false == bReadIndex008okay))
 					{
@@ -459,8 +459,8 @@ namespace GALREREN.DTM.PrivateFunction
 						if (("0" == m_Results[0])  || ("1" == m_Results[0]))
 						{   // start X.TUNE
 							m_Communication.writeAsyncGroup(strPart1,strPart2);
-							timer1.Enabled=true;
-							button1.Enabled = false;
+							timer_XTUNEProgress.Enabled=true;
+							button_StartXTUNE.Enabled = false;
 							lbl_TUNE.BackColor = System.Drawing.SystemColors.Window;
 							if("deu" == strLanguage)
 							{
@@ -473,8 +473,8 @@ namespace GALREREN.DTM.PrivateFunction
 						}
 						else if ("2" == m_Results[0])
 						{   // X.TUNE is active
-							timer1.Enabled=true;
-							button1.Enabled = false;
+							timer_XTUNEProgress.Enabled=true;
+							button_StartXTUNE.Enabled = false;
 							lbl_TUNE.BackColor = System.Drawing.SystemColors.Window;
 							if("deu" == strLanguage)
 							{
@@ -489,7 +489,7 @@ namespace GALREREN.DTM.PrivateFunction
 						{
 							// Any other status aborts the attempt and gives the buttons back.
 							bXTUNEmode = false;
-							button1.Enabled = true;
+							button_StartXTUNE.Enabled = true;
 							button_StartPQLIN.Enabled = true;
 							button_StartPTUNE.Enabled = true;
 							lbl_TUNE.BackColor = System.Drawing.SystemColors.Window;
@@ -504,10 +504,10 @@ namespace GALREREN.DTM.PrivateFunction
 						}
 	                }
 				}
-				else if (true == timer1.Enabled && false == timer2.Enabled)
+				else if (true == timer_XTUNEProgress.Enabled && false == timer_XTUNEResult.Enabled)
 				{
 					button_brkXTUNE.Visible = true;
-					button1.Visible = false;
+					button_StartXTUNE.Visible = false;
 					if("deu" == strLanguage)
 					{
 						button_brkXTUNE.Text = "Abbruch X.TUNE";
@@ -520,11 +520,11 @@ namespace GALREREN.DTM.PrivateFunction
 
 					if (m_Items[0]  == "Cmd167_012_Value")
 					{
-						// Progress "0" hands over to result polling on timer2.
+						// Progress "0" hands over to result polling on timer_XTUNEResult.
 						if (m_Results[0]=="0")
 						{ // X.TUNE is ready
-							timer1.Enabled=false;
-							timer2.Enabled=true;
+							timer_XTUNEProgress.Enabled=false;
+							timer_XTUNEResult.Enabled=true;
 							button_brkXTUNE.Visible = false;
 							if("deu" == strLanguage)
 							{
@@ -543,8 +543,8 @@ namespace GALREREN.DTM.PrivateFunction
 							// reported.
 							if (true == bBreakTune)
 							{
-								timer1.Enabled = false;
-								timer2.Enabled = true;
+								timer_XTUNEProgress.Enabled = false;
+								timer_XTUNEResult.Enabled = true;
 								bBreakTune = false;
 							}
 							switch (m_Results[0])
@@ -727,7 +727,7 @@ namespace GALREREN.DTM.PrivateFunction
 
 				// Notifies the host after every single-item read while this mode is active.
 				if(m_Results.Length == 1)
-					g(null, null);
+					updateDataEventHandler(null, null);
 			}
 
 
@@ -735,7 +735,7 @@ namespace GALREREN.DTM.PrivateFunction
 			if (true == bPQLINmode)
 			{
 
-				if (true == timer4.Enabled)
+				if (true == timer_PQLINResult.Enabled)
 				{
 					button_brkPQLIN.Visible = false;
 					button_StartPQLIN.Visible = true;
@@ -796,14 +796,14 @@ namespace GALREREN.DTM.PrivateFunction
 								break;
 						}
 
-						timer4.Enabled = false;
+						timer_PQLINResult.Enabled = false;
 						bPQLINmode = false;
-						button1.Enabled = true;
+						button_StartXTUNE.Enabled = true;
 						button_StartPQLIN.Enabled = true;
 						button_StartPTUNE.Enabled = true;
 					}
 				}
-				else if (false == timer3.Enabled)
+				else if (false == timer_PQLINProgress.Enabled)
 				{
 					button_brkPQLIN.Visible = false;
 					button_StartPQLIN.Visible = true;
@@ -820,7 +820,7 @@ namespace GALREREN.DTM.PrivateFunction
 						if (("2" == strTemp)  || ("3" == strTemp) || ("6" == strTemp)  || ("7" == strTemp))
 						{   // start PQ.LIN
 							m_Communication.writeAsyncGroup(strPart3,strPart4);
-							timer3.Enabled=true;
+							timer_PQLINProgress.Enabled=true;
 							button_StartPQLIN.Enabled = false;
 							label_PQLIN.BackColor = System.Drawing.SystemColors.Window;
 							if("deu" == strLanguage)
@@ -835,7 +835,7 @@ namespace GALREREN.DTM.PrivateFunction
 						else
 						{
 							bPQLINmode = false;
-							button1.Enabled = true;
+							button_StartXTUNE.Enabled = true;
 							button_StartPQLIN.Enabled = true;
 							button_StartPTUNE.Enabled = true;
 							label_PQLIN.BackColor = System.Drawing.SystemColors.Window;
@@ -850,7 +850,7 @@ namespace GALREREN.DTM.PrivateFunction
 						}
 	                }
 				}
-				else if (true == timer3.Enabled && false == timer4.Enabled)
+				else if (true == timer_PQLINProgress.Enabled && false == timer_PQLINResult.Enabled)
 				{
 					button_brkPQLIN.Visible = true;
 					button_StartPQLIN.Visible = false;
@@ -868,8 +868,8 @@ namespace GALREREN.DTM.PrivateFunction
 					{
 						if (m_Results[0]=="0")
 						{ // PVL is ready
-							timer3.Enabled=false;
-							timer4.Enabled=true;
+							timer_PQLINProgress.Enabled=false;
+							timer_PQLINResult.Enabled=true;
 							button_brkPQLIN.Visible = false;
 							if("deu" == strLanguage)
 							{
@@ -887,8 +887,8 @@ namespace GALREREN.DTM.PrivateFunction
 							// progress value, in the same way as for X.TUNE.
 							if (true == bBreakTune)
 							{
-								timer3.Enabled = false;
-								timer4.Enabled = true;
+								timer_PQLINProgress.Enabled = false;
+								timer_PQLINResult.Enabled = true;
 								bBreakTune = false;
 							}
 
@@ -940,7 +940,7 @@ namespace GALREREN.DTM.PrivateFunction
 				}
 
 				if(m_Results.Length == 1)
-					g(null, null);
+					updateDataEventHandler(null, null);
 			}
 
 
@@ -948,7 +948,7 @@ namespace GALREREN.DTM.PrivateFunction
 			if (true == bPTUNEmode)
 			{
 
-				if (true == timer6.Enabled)
+				if (true == timer_PTUNEResult.Enabled)
 				{
 					button_brkPTUNE.Visible = false;
 					button_StartPTUNE.Visible = true;
@@ -1003,14 +1003,14 @@ namespace GALREREN.DTM.PrivateFunction
 
 						}
 
-						timer6.Enabled = false;
+						timer_PTUNEResult.Enabled = false;
 						bPTUNEmode = false;
-						button1.Enabled = true;
+						button_StartXTUNE.Enabled = true;
 						button_StartPQLIN.Enabled = true;
 						button_StartPTUNE.Enabled = true;
 					}
 				}
-				else if (false == timer5.Enabled)
+				else if (false == timer_PTUNEProgress.Enabled)
 				{
 					button_brkPTUNE.Visible = false;
 					button_StartPTUNE.Visible = true;
@@ -1024,7 +1024,7 @@ namespace GALREREN.DTM.PrivateFunction
 						if (("4" == strTemp)  || ("5" == strTemp) || ("6" == strTemp)  || ("7" == strTemp))
 						{   // start P.TUNE
 							m_Communication.writeAsyncGroup(strPart5,strPart6);
-							timer5.Enabled=true;
+							timer_PTUNEProgress.Enabled=true;
 							button_StartPTUNE.Enabled = false;
 							label_PTUNE.BackColor = System.Drawing.SystemColors.Window;
 							if("deu" == strLanguage)
@@ -1039,7 +1039,7 @@ namespace GALREREN.DTM.PrivateFunction
 						else
 						{
 							bPTUNEmode = false;
-							button1.Enabled = true;
+							button_StartXTUNE.Enabled = true;
 							button_StartPQLIN.Enabled = true;
 							button_StartPTUNE.Enabled = true;
 							label_PTUNE.BackColor = System.Drawing.SystemColors.Window;
@@ -1054,7 +1054,7 @@ namespace GALREREN.DTM.PrivateFunction
 						}
 	                }
 				}
-				else if (true == timer5.Enabled && false == timer6.Enabled)
+				else if (true == timer_PTUNEProgress.Enabled && false == timer_PTUNEResult.Enabled)
 				{
 					button_brkPTUNE.Visible = true;
 					button_StartPTUNE.Visible = false;
@@ -1073,8 +1073,8 @@ namespace GALREREN.DTM.PrivateFunction
 						// identification steps.
 						if (m_Results[0]=="0")
 						{ // PTUNE is ready
-							timer5.Enabled=false;
-							timer6.Enabled=true;
+							timer_PTUNEProgress.Enabled=false;
+							timer_PTUNEResult.Enabled=true;
 							button_brkPTUNE.Visible = false;
 							if("deu" == strLanguage)
 							{
@@ -1090,8 +1090,8 @@ namespace GALREREN.DTM.PrivateFunction
 							label_PTUNE.BackColor = System.Drawing.SystemColors.Window;
 							if (true == bBreakTune)
 							{
-								timer5.Enabled = false;
-								timer6.Enabled = true;
+								timer_PTUNEProgress.Enabled = false;
+								timer_PTUNEResult.Enabled = true;
 								bBreakTune = false;
 							}
 		                    switch(m_Results[0])
@@ -1173,7 +1173,7 @@ namespace GALREREN.DTM.PrivateFunction
 
 
 				if(m_Results.Length == 1)
-					g(null, null);
+					updateDataEventHandler(null, null);
 			}
 
 		}
@@ -1214,17 +1214,17 @@ namespace GALREREN.DTM.PrivateFunction
 
             	// The timers are already owned by components, which is disposed above. Disposing a
             	// timer a second time has no further effect.
-            	timer1.Dispose();
-            	timer2.Dispose();
-            	timer3.Dispose();
-            	timer4.Dispose();
-            	timer5.Dispose();
-            	timer6.Dispose();
+            	timer_XTUNEProgress.Dispose();
+            	timer_XTUNEResult.Dispose();
+            	timer_PQLINProgress.Dispose();
+            	timer_PQLINResult.Dispose();
+            	timer_PTUNEProgress.Dispose();
+            	timer_PTUNEResult.Dispose();
 
 			}
 			base.Dispose( disposing );
 		}
-    private System.Windows.Forms.Label label1;
+    private System.Windows.Forms.Label label_Warning;
     private System.Windows.Forms.Button button_brkXTUNE;
     private System.Windows.Forms.Button button_brkPQLIN;
     private System.Windows.Forms.Button button_brkPTUNE;
@@ -1233,42 +1233,42 @@ namespace GALREREN.DTM.PrivateFunction
 		private void InitializeComponent()
 		{
             this.components = new System.ComponentModel.Container();
-            this.button1 = new System.Windows.Forms.Button();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
-            this.timer2 = new System.Windows.Forms.Timer(this.components);
+            this.button_StartXTUNE = new System.Windows.Forms.Button();
+            this.timer_XTUNEProgress = new System.Windows.Forms.Timer(this.components);
+            this.timer_XTUNEResult = new System.Windows.Forms.Timer(this.components);
             this.lbl_TUNE = new System.Windows.Forms.Label();
             this.button_StartPQLIN = new System.Windows.Forms.Button();
             this.label_PQLIN = new System.Windows.Forms.Label();
             this.button_StartPTUNE = new System.Windows.Forms.Button();
             this.label_PTUNE = new System.Windows.Forms.Label();
-            this.timer3 = new System.Windows.Forms.Timer(this.components);
-            this.timer4 = new System.Windows.Forms.Timer(this.components);
-            this.timer5 = new System.Windows.Forms.Timer(this.components);
-            this.timer6 = new System.Windows.Forms.Timer(this.components);
-            this.label1 = new System.Windows.Forms.Label();
+            this.timer_PQLINProgress = new System.Windows.Forms.Timer(this.components);
+            this.timer_PQLINResult = new System.Windows.Forms.Timer(this.components);
+            this.timer_PTUNEProgress = new System.Windows.Forms.Timer(this.components);
+            this.timer_PTUNEResult = new System.Windows.Forms.Timer(this.components);
+            this.label_Warning = new System.Windows.Forms.Label();
             this.button_brkXTUNE = new System.Windows.Forms.Button();
             this.button_brkPQLIN = new System.Windows.Forms.Button();
             this.button_brkPTUNE = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // button1
+            // button_StartXTUNE
             // 
-            this.button1.Location = new System.Drawing.Point(96, 96);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(112, 32);
-            this.button1.TabIndex = 6;
-            this.button1.Text = "Start X.TUNE";
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.button_StartXTUNE.Location = new System.Drawing.Point(96, 96);
+            this.button_StartXTUNE.Name = "button_StartXTUNE";
+            this.button_StartXTUNE.Size = new System.Drawing.Size(112, 32);
+            this.button_StartXTUNE.TabIndex = 6;
+            this.button_StartXTUNE.Text = "Start X.TUNE";
+            this.button_StartXTUNE.Click += new System.EventHandler(this.button_StartXTUNE_Click);
             // 
-            // timer1
+            // timer_XTUNEProgress
             // 
-            this.timer1.Interval = 5000;
-            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.timer_XTUNEProgress.Interval = 5000;
+            this.timer_XTUNEProgress.Tick += new System.EventHandler(this.timer_XTUNEProgress_Tick);
             // 
-            // timer2
+            // timer_XTUNEResult
             // 
-            this.timer2.Interval = 5000;
-            this.timer2.Tick += new System.EventHandler(this.timer2_Tick);
+            this.timer_XTUNEResult.Interval = 5000;
+            this.timer_XTUNEResult.Tick += new System.EventHandler(this.timer_XTUNEResult_Tick);
             // 
             // lbl_TUNE
             // 
@@ -1320,38 +1320,38 @@ namespace GALREREN.DTM.PrivateFunction
             this.label_PTUNE.TabIndex = 8;
             this.label_PTUNE.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // timer3
+            // timer_PQLINProgress
             // 
-            this.timer3.Interval = 5000;
-            this.timer3.Tick += new System.EventHandler(this.timer3_Tick);
+            this.timer_PQLINProgress.Interval = 5000;
+            this.timer_PQLINProgress.Tick += new System.EventHandler(this.timer_PQLINProgress_Tick);
             // 
-            // timer4
+            // timer_PQLINResult
             // 
-            this.timer4.Interval = 5000;
-            this.timer4.Tick += new System.EventHandler(this.timer4_Tick);
+            this.timer_PQLINResult.Interval = 5000;
+            this.timer_PQLINResult.Tick += new System.EventHandler(this.timer_PQLINResult_Tick);
             // 
-            // timer5
+            // timer_PTUNEProgress
             // 
-            this.timer5.Interval = 5000;
-            this.timer5.Tick += new System.EventHandler(this.timer5_Tick);
+            this.timer_PTUNEProgress.Interval = 5000;
+            this.timer_PTUNEProgress.Tick += new System.EventHandler(this.timer_PTUNEProgress_Tick);
             // 
-            // timer6
+            // timer_PTUNEResult
             // 
-            this.timer6.Interval = 5000;
-            this.timer6.Tick += new System.EventHandler(this.timer6_Tick);
+            this.timer_PTUNEResult.Interval = 5000;
+            this.timer_PTUNEResult.Tick += new System.EventHandler(this.timer_PTUNEResult_Tick);
             // 
-            // label1
+            // label_Warning
             // 
-            this.label1.BackColor = System.Drawing.SystemColors.ControlLightLight;
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label1.ForeColor = System.Drawing.Color.Red;
-            this.label1.Location = new System.Drawing.Point(96, 16);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(504, 48);
-            this.label1.TabIndex = 8;
-            this.label1.Text = "Warnung: Verletzungsgefahr durch unkontrollierten Prozess, bitte Hinweise in der B" +
+            this.label_Warning.BackColor = System.Drawing.SystemColors.ControlLightLight;
+            this.label_Warning.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_Warning.ForeColor = System.Drawing.Color.Red;
+            this.label_Warning.Location = new System.Drawing.Point(96, 16);
+            this.label_Warning.Name = "label_Warning";
+            this.label_Warning.Size = new System.Drawing.Size(504, 48);
+            this.label_Warning.TabIndex = 8;
+            this.label_Warning.Text = "Warnung: Verletzungsgefahr durch unkontrollierten Prozess, bitte Hinweise in der B" +
     "edienungsanleitung des Gerätes befolgen ! ";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.label_Warning.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // button_brkXTUNE
             // 
@@ -1387,12 +1387,12 @@ namespace GALREREN.DTM.PrivateFunction
             // 
             this.Controls.Add(this.button_brkXTUNE);
             this.Controls.Add(this.lbl_TUNE);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.button_StartXTUNE);
             this.Controls.Add(this.button_StartPQLIN);
             this.Controls.Add(this.label_PQLIN);
             this.Controls.Add(this.button_StartPTUNE);
             this.Controls.Add(this.label_PTUNE);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.label_Warning);
             this.Controls.Add(this.button_brkPQLIN);
             this.Controls.Add(this.button_brkPTUNE);
             this.Name = "CTuneControl";
@@ -1406,7 +1406,7 @@ namespace GALREREN.DTM.PrivateFunction
 		/// Starting X.TUNE resets its own guards and blocks the other two runs. The run itself only
 		/// begins once the read of item 008 comes back.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void button_StartXTUNE_Click(object sender, System.EventArgs e)
 		{
 			bBreakTune = false;
 			bXTUNEmode = true;
@@ -1456,7 +1456,7 @@ namespace GALREREN.DTM.PrivateFunction
 				label_PQLIN.Text = "checking if PQ.LIN start possible";
 			}
 			m_Communication.readAsync("Cmd167_003_Value");
-			button1.Enabled = false;
+			button_StartXTUNE.Enabled = false;
 			button_StartPTUNE.Enabled = false;
 			button_brkPQLIN.Enabled = true;
 		}
@@ -1480,7 +1480,7 @@ namespace GALREREN.DTM.PrivateFunction
 				label_PTUNE.Text = "checking if PTUNE start possible";
 			}
 			m_Communication.readAsync("Cmd167_003_Value");
-			button1.Enabled = false;
+			button_StartXTUNE.Enabled = false;
 			button_StartPQLIN.Enabled = false;
 			button_brkPTUNE.Enabled = true;
 		}
@@ -1522,39 +1522,39 @@ namespace GALREREN.DTM.PrivateFunction
 		/// Every 5000 ms while X.TUNE is running, reads the progress item. The answer is handled in
 		/// m_Communication_ReadAsyncEvent.
 		/// </summary>
-		private void timer1_Tick(object sender, System.EventArgs e)
+		private void timer_XTUNEProgress_Tick(object sender, System.EventArgs e)
 		{
       		m_Communication.readAsync("Cmd167_012_Value");
 		}
 
 		/// <summary>
-		/// timer2, timer4 and timer6 all poll the same result item 090. Which handler branch
-		/// evaluates it depends on the active mode flag.
+		/// timer_XTUNEResult, timer_PQLINResult and timer_PTUNEResult all poll the same result
+		/// item 090. Which handler branch evaluates it depends on the active mode flag.
 		/// </summary>
-		private void timer2_Tick(object sender, System.EventArgs e)
+		private void timer_XTUNEResult_Tick(object sender, System.EventArgs e)
 		{
 			m_Communication.readAsync("Cmd167_090_Value");
 		}
 
 
-		private void timer3_Tick(object sender, System.EventArgs e)
+		private void timer_PQLINProgress_Tick(object sender, System.EventArgs e)
 		{
 			m_Communication.readAsync("Cmd167_057_Value");
 
 		}
 
-		private void timer4_Tick(object sender, System.EventArgs e)
+		private void timer_PQLINResult_Tick(object sender, System.EventArgs e)
 		{
 			m_Communication.readAsync("Cmd167_090_Value");
 		}
 
 
-   		private void timer5_Tick(object sender, System.EventArgs e)
+   		private void timer_PTUNEProgress_Tick(object sender, System.EventArgs e)
 		{
 			m_Communication.readAsync("Cmd167_191_Value");
 		}
 
-		private void timer6_Tick(object sender, System.EventArgs e)
+		private void timer_PTUNEResult_Tick(object sender, System.EventArgs e)
 		{
 			m_Communication.readAsync("Cmd167_090_Value");
 		}
