@@ -32,7 +32,6 @@ namespace GALREREN.DTM.PrivateFunction
     /// through args[1] and args[2] and then clears it back to 0; starting a PQ.LIN run clears it.
     /// </summary>
     private ushort   ui16Menucharact = 0;
-    private string   strTemp;
     private string   strLanguage = "deu";
     private bool     bBreakTune = false;
 
@@ -57,8 +56,8 @@ namespace GALREREN.DTM.PrivateFunction
     /// start click resets it.
     /// </summary>
     public bool bReadIndex090okay = false;
-    public bool bReadIndex008okayPQLIN = false;
-    public bool bReadIndex008okayPTUNE = false;
+    public bool bReadIndex003okayPQLIN = false;
+    public bool bReadIndex003okayPTUNE = false;
     public bool bRWAsyncEventAdded = false;
     public bool bXTUNEmode = false;
     public bool bPQLINmode = false;
@@ -341,16 +340,16 @@ namespace GALREREN.DTM.PrivateFunction
 			m_Items = new string[] {a_args.Item};
 			// Write groups pair each item with the value at the same position. For X.TUNE, "0"
 			// goes to item 012 and "2" goes to item 009.
-			string[] strPart1 = new string [] {"Cmd167_012_Value", "Cmd167_009_Value"};
-			string[] strPart2 = new string [] {"0", "2"};
+			string[] strXTUNEItems = new string [] {"Cmd167_012_Value", "Cmd167_009_Value"};
+			string[] strXTUNEValues = new string [] {"0", "2"};
 
 			// For PQ.LIN, "0" goes to item 057 and "9" goes to item 009.
-			string[] strPart3 = new string [] {"Cmd167_057_Value", "Cmd167_009_Value"};
-			string[] strPart4 = new string [] {"0", "9"};
+			string[] strPQLINItems = new string [] {"Cmd167_057_Value", "Cmd167_009_Value"};
+			string[] strPQLINValues = new string [] {"0", "9"};
 
 			// For P.TUNE, "0" goes to item 191 and "10" goes to item 009.
-			string[] strPart5 = new string [] {"Cmd167_191_Value", "Cmd167_009_Value"};
-			string[] strPart6 = new string [] {"0", "10"};
+			string[] strPTUNEItems = new string [] {"Cmd167_191_Value", "Cmd167_009_Value"};
+			string[] strPTUNEValues = new string [] {"0", "10"};
 
 
 			if (true == bXTUNEmode)
@@ -458,7 +457,7 @@ namespace GALREREN.DTM.PrivateFunction
 						// polling begins.
 						if (("0" == m_Results[0])  || ("1" == m_Results[0]))
 						{   // start X.TUNE
-							m_Communication.writeAsyncGroup(strPart1,strPart2);
+							m_Communication.writeAsyncGroup(strXTUNEItems,strXTUNEValues);
 							timer_XTUNEProgress.Enabled=true;
 							button_StartXTUNE.Enabled = false;
 							lbl_TUNE.BackColor = System.Drawing.SystemColors.Window;
@@ -808,18 +807,15 @@ namespace GALREREN.DTM.PrivateFunction
 					button_brkPQLIN.Visible = false;
 					button_StartPQLIN.Visible = true;
 
-					// PQ.LIN reads status item 003. The guard flag still carries "008" in its
-					// name.
-					if ((m_Items[0]  == "Cmd167_003_Value")  && (false == bReadIndex008okayPQLIN))
+					if ((m_Items[0]  == "Cmd167_003_Value")  && (false == bReadIndex003okayPQLIN))
 					{
-						bReadIndex008okayPQLIN = true;
+						bReadIndex003okayPQLIN = true;
 
-						strTemp = m_Results[0];
 						// PQ.LIN starts only for status "2", "3", "6" or "7". The other values
 						// show that a start is not possible.
-						if (("2" == strTemp)  || ("3" == strTemp) || ("6" == strTemp)  || ("7" == strTemp))
+						if (("2" == m_Results[0])  || ("3" == m_Results[0]) || ("6" == m_Results[0])  || ("7" == m_Results[0]))
 						{   // start PQ.LIN
-							m_Communication.writeAsyncGroup(strPart3,strPart4);
+							m_Communication.writeAsyncGroup(strPQLINItems,strPQLINValues);
 							timer_PQLINProgress.Enabled=true;
 							button_StartPQLIN.Enabled = false;
 							label_PQLIN.BackColor = System.Drawing.SystemColors.Window;
@@ -1014,16 +1010,15 @@ namespace GALREREN.DTM.PrivateFunction
 				{
 					button_brkPTUNE.Visible = false;
 					button_StartPTUNE.Visible = true;
-					if ((m_Items[0]  == "Cmd167_003_Value")  && (false == bReadIndex008okayPTUNE))
+					if ((m_Items[0]  == "Cmd167_003_Value")  && (false == bReadIndex003okayPTUNE))
 					{
-						bReadIndex008okayPTUNE = true;
+						bReadIndex003okayPTUNE = true;
 
-						strTemp = m_Results[0];
 						// P.TUNE starts only for status "4", "5", "6" or "7". Status "6" and "7"
 						// would also allow PQ.LIN.
-						if (("4" == strTemp)  || ("5" == strTemp) || ("6" == strTemp)  || ("7" == strTemp))
+						if (("4" == m_Results[0])  || ("5" == m_Results[0]) || ("6" == m_Results[0])  || ("7" == m_Results[0]))
 						{   // start P.TUNE
-							m_Communication.writeAsyncGroup(strPart5,strPart6);
+							m_Communication.writeAsyncGroup(strPTUNEItems,strPTUNEValues);
 							timer_PTUNEProgress.Enabled=true;
 							button_StartPTUNE.Enabled = false;
 							label_PTUNE.BackColor = System.Drawing.SystemColors.Window;
@@ -1442,7 +1437,7 @@ namespace GALREREN.DTM.PrivateFunction
 			bXTUNEmode = false;
 			bPQLINmode = true;
 			bPTUNEmode = false;
-			bReadIndex008okayPQLIN = false;
+			bReadIndex003okayPQLIN = false;
 			bReadIndex090okay = false;
 			ui16mCharact = 0;
 			ui16Menucharact = 0;
@@ -1467,7 +1462,7 @@ namespace GALREREN.DTM.PrivateFunction
 			bXTUNEmode = false;
 			bPQLINmode = false;
 			bPTUNEmode = true;
-			bReadIndex008okayPTUNE = false;
+			bReadIndex003okayPTUNE = false;
 			bReadIndex090okay = false;
 
 			label_PTUNE.BackColor = System.Drawing.SystemColors.Window;
@@ -1490,32 +1485,32 @@ namespace GALREREN.DTM.PrivateFunction
 			// The flag is set before writing, so the next progress read moves the run to result
 			// polling.
 			bBreakTune = true;
-			string[] strPart1 = new string [] {"Cmd167_090_Value", "Cmd167_012_Value"};
+			string[] strItems = new string [] {"Cmd167_090_Value", "Cmd167_012_Value"};
 			// Writes 99 to the result item and the end step 14 to the progress item. The 99 is
 			// later shown as a cancelled run.
-			string[] strPart2 = new string [] {"99", "14"};
+			string[] strValues = new string [] {"99", "14"};
 			button_brkXTUNE.Enabled = false;
-			m_Communication.writeAsyncGroup(strPart1,strPart2);
+			m_Communication.writeAsyncGroup(strItems,strValues);
 		}
 
 		private void button_brkPQLIN_Click(object sender, System.EventArgs e)
 		{
 			bBreakTune = true;
-			string[] strPart1 = new string [] {"Cmd167_090_Value", "Cmd167_057_Value"};
+			string[] strItems = new string [] {"Cmd167_090_Value", "Cmd167_057_Value"};
 			// Cancelling PQ.LIN writes 99 to the result item and step 3 to the progress item 057.
-			string[] strPart2 = new string [] {"99", "3"};
+			string[] strValues = new string [] {"99", "3"};
 			button_brkPQLIN.Enabled = false;
-			m_Communication.writeAsyncGroup(strPart1,strPart2);
+			m_Communication.writeAsyncGroup(strItems,strValues);
 		}
 
 		private void button_brkPTUNE_Click(object sender, System.EventArgs e)
 		{
 			bBreakTune = true;
-			string[] strPart1 = new string [] {"Cmd167_090_Value", "Cmd167_191_Value"};
+			string[] strItems = new string [] {"Cmd167_090_Value", "Cmd167_191_Value"};
 			// Cancelling P.TUNE writes 99 to the result item and step 6 to the progress item 191.
-			string[] strPart2 = new string [] {"99", "6"};
+			string[] strValues = new string [] {"99", "6"};
 			button_brkPTUNE.Enabled = false;
-			m_Communication.writeAsyncGroup(strPart1,strPart2);
+			m_Communication.writeAsyncGroup(strItems,strValues);
 		}
 
 		/// <summary>
