@@ -150,9 +150,7 @@ public class CPrivateFunctionDispatcher
 			// The double is truncated to int before splitting.
 			int version = (int)args[1].DoubleValue;
 			int major = version / 65536;
-			char majorChar = Convert.ToChar(major);
-			string majorText = Convert.ToString(majorChar);
-			args[2].Value = majorText;
+			args[2].Value = Convert.ToString(Convert.ToChar(major));
 			int minor = version % 65536;
 			int patch = minor % 256;
 			minor /= 256;
@@ -170,8 +168,7 @@ public class CPrivateFunctionDispatcher
 	{
 		if (args != null && 1 < args.Length)
 		{
-			short index = 1;
-			for (index = 1; index < args.Length; index++)
+			for (short index = 1; index < args.Length; index++)
 			{
 				int bit = args[0].IntValue & (1 << index + 6);
 				if (bit != 0)
@@ -1006,7 +1003,7 @@ public class CPrivateFunctionDispatcher
 				args[altDiagIndex].TreeItemFlags |= TTreeItemFlags.tiEnabled;
 				args[altDiagIndex].TreeItemFlags |= TTreeItemFlags.tiParentEnabled;
 				args[diagIndex].IntValue = args[altDiagIndex].IntValue;
-				diagValue = Convert.ToInt32(args[altDiagIndex].IntValue);
+				diagValue = args[altDiagIndex].IntValue;
 			}
 			else
 			{
@@ -1015,7 +1012,7 @@ public class CPrivateFunctionDispatcher
 				args[altDiagIndex].TreeItemFlags &= ~TTreeItemFlags.tiEnabled;
 				args[altDiagIndex].TreeItemFlags &= ~TTreeItemFlags.tiParentEnabled;
 				args[altDiagIndex].IntValue = args[diagIndex].IntValue;
-				diagValue = Convert.ToInt32(args[diagIndex].IntValue);
+				diagValue = args[diagIndex].IntValue;
 			}
 			for (ushort index = firstItemIndex; index <= lastItemIndex; index++)
 			{
@@ -1398,11 +1395,9 @@ public class CPrivateFunctionDispatcher
 		}
 		if (args[0].IntValue != 0)
 		{
-			double value = args[1].DoubleValue / factor;
-			return value.ToString(format, CultureInfo.InvariantCulture);
+			return (args[1].DoubleValue / factor).ToString(format, CultureInfo.InvariantCulture);
 		}
-		double value2 = args[1].DoubleValue * factor;
-		return value2.ToString(format, CultureInfo.InvariantCulture);
+		return (args[1].DoubleValue * factor).ToString(format, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -1428,7 +1423,6 @@ public class CPrivateFunctionDispatcher
 			"4..4", "21..21", "22..22", "23..23"
 		};
 		// Text order follows bit position, not the numeric value of the range.
-		index = 0;
 		while (index < 14)
 		{
 			bit = args[0].IntValue & (1 << index);
@@ -1452,18 +1446,15 @@ public class CPrivateFunctionDispatcher
 		}
 		// If the selected value (argument 4) belongs to a range whose bit is clear, it is reset to
 		// the value of the lowest set bit.
-		invalid = 0;
-		firstSet = 0;
 		index = 0;
 		while (index < 14)
 		{
 			bit = args[0].IntValue & (1 << index);
 			if (bit != 0 && firstSet == 0)
 			{
-				firstSet = index;
 				// firstSet stores bit index + 1 so that 0 means "none found". The empty-mask
 				// fallback above makes sure at least bit 0 is set.
-				firstSet = (ushort)(firstSet + 1);
+				firstSet = (ushort)(index + 1);
 			}
 			if (bit == 0 && args[4].IntValue == rangeValues[index])
 			{
